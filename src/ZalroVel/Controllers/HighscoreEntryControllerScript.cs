@@ -3,7 +3,6 @@
 using ZalroVel.Data;
 
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 using Utils.Objects;

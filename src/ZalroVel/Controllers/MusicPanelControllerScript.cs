@@ -7,7 +7,6 @@ using Utils.Data;
 using Utils.Objects;
 
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 #endregion

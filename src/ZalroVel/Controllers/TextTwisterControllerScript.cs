@@ -1,7 +1,6 @@
 #region Usings
 
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 using Utils.Triggers;
