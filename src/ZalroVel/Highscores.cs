@@ -131,7 +131,7 @@ namespace ZalroVel
 
                     if (highscoreWebRequest.isNetworkError)
                     {
-                        Utils.Logger.LogError(highscoreWebRequest.downloadHandler.text);
+                        Utils.Logger.LogError(highscoreWebRequest.error);
 
                         // Only the first network failure shows a dialog. Later ones are logged
                         // only.
