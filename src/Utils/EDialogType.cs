@@ -1,0 +1,9 @@
+namespace Utils
+{
+    public enum EDialogType
+    {
+        Information,
+        Warning,
+        Error
+    }
+}
