@@ -79,6 +79,7 @@ namespace UnityEngine.Networking
                 try
                 {
                     var message = new HttpRequestMessage(method, url);
+                    message.Headers.ConnectionClose = true;
 
                     if (body != null)
                         message.Content = new StringContent(body, Encoding.UTF8, "application/json");
