@@ -46,8 +46,9 @@ public static class Scenes
 
         var intro = Make("Intro");
         var manager = Add<IntroManagerScript>(intro, ("zalroVelAudioClip", new AudioClip { name = "Intro jingle", samples = 88200, frequency = 44100 }));
-        // The intro's animation: its sound at once, the main menu after five seconds.
-        manager.PlaySoundEffect();
+        // The intro's animation: its sound once after a tenth of a second, the main menu after five.
+        var sound = Add<ClockControllerScript>(intro, ("time", 0.1f));
+        Set(sound, "onTick", Event(() => { manager.PlaySoundEffect(); sound.IsRunning = false; }));
         Add<ClockControllerScript>(intro, ("time", 5f), ("onTick", Event(manager.ShowMainMenu)));
 
         var title = Make("Title", intro);
@@ -195,15 +196,13 @@ public static class Scenes
         var component = gameObject.AddComponent<T>();
 
         foreach (var (field, value) in fields)
-        {
-            var type = typeof(T);
-
-            while (type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
-                type = type.BaseType;
-
-            type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
-        }
+            Set(component, field, value);
 
         return component;
+    }
+
+    private static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 }
