@@ -157,7 +157,6 @@ namespace UnityEngine
             {
                 var componentCopy = component.Copy();
                 componentCopy.gameObject = copy;
-                (componentCopy as MonoBehaviour)?.Reset();
                 copy.components.Add(componentCopy);
                 map[component] = componentCopy;
             }
@@ -186,12 +185,6 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
-
-        internal void Reset()
-        {
-            awoken = false;
-            started = false;
-        }
 
         internal void Call(string method)
         {
