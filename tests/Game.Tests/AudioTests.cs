@@ -63,6 +63,9 @@ namespace Tests
             Find<MusicPanelControllerScript>().PlayStop();
             Frame();
             Assert.Equal(("0:00 / 1:00", "play"), (Text("MusicTimeText"), Named<Image>("PlayStop").sprite.name));
+            Find<MusicPanelControllerScript>().PlayStop();
+            Frame();
+            Assert.Equal("stop", Named<Image>("PlayStop").sprite.name);
         }
 
         [Fact]

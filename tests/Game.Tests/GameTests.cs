@@ -42,6 +42,15 @@ namespace Tests
         }
 
         [Fact]
+        public void Leaving_before_a_level_is_cleared_keeps_no_highscore()
+        {
+            Load("GameScene");
+            Frame(0.1f, KeyCode.Escape);
+
+            Assert.Empty(Save.Highscores.Highscores);
+        }
+
+        [Fact]
         public void The_pattern_is_the_one_with_the_highest_minimum_level_reached()
         {
             Load("GameScene");

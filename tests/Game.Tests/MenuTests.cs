@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Utils;
+using Utils.Controllers;
 using Xunit;
 using ZalroVel.Data;
 using ZalroVel.Managers;
@@ -99,6 +100,7 @@ namespace Tests
             Answer(0);
             Assert.Equal("Second", Text("DialogTitle"));
             Assert.Equal("No", Text("Caption", 1));
+            Assert.Equal(2, Object.FindObjectsOfType<DialogButtonControllerScript>().Length);
 
             Answer(1);
             Assert.Equal("OKNo", answers);

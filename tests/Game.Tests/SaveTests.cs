@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace Tests
@@ -9,12 +10,14 @@ namespace Tests
         {
             Save.LastName = "Ann";
             Save.MusicVolume = 0.3f;
+            Save.LastSaveDateTime = new DateTime(2000, 1, 1);
             Utils.Game.Save();
             var saved = Save.LastSaveDateTime;
 
             Relaunch();
 
             Assert.Equal(("Ann", 0.3f, saved), (Save.LastName, Save.MusicVolume, Save.LastSaveDateTime));
+            Assert.True(saved > DateTime.Now.AddMinutes(-1));
         }
     }
 }
