@@ -169,8 +169,6 @@ namespace ZalroVel.Managers
                     bit.Exposed = true;
                 }
             }
-
-            UpdateVisuals();
         }
 
         private void UpdateVisuals()
@@ -239,6 +237,7 @@ namespace ZalroVel.Managers
             }
 
             StartLevel();
+            UpdateVisuals();
         }
 
         /// <summary>
