@@ -42,6 +42,10 @@ namespace Tests
             Assert.Equal(2, ticks);
             Frame(0.05f);
             Assert.Equal(3, ticks);
+
+            clock.Time = 0f;
+            Frame(0.001f);
+            Assert.Equal(5, ticks);
         }
     }
 }

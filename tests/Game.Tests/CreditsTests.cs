@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using ZalroVel.Data;
+using ZalroVel.Managers;
 
 namespace Tests
 {
@@ -25,6 +27,12 @@ namespace Tests
             Frame(0.5f);
             Assert.Equal("Music", Text("CreditsTitle"));
             Frame(3.5f);
+            Frame();
+            Assert.Equal("MainMenuScene", SceneManager.GetActiveScene().name);
+
+            Load("CreditsScene");
+            Set(Find<CreditsManagerScript>(), "credits", JsonUtility.FromJson<CreditsData[]>("[{texts:[]},null]"));
+            Frame(8f);
             Frame();
             Assert.Equal("MainMenuScene", SceneManager.GetActiveScene().name);
 

@@ -19,7 +19,7 @@ namespace Utils.Controllers
 
         private float elapsedTime;
         /// <summary>
-        /// The Range only limits Inspector input. The Time setter clamps to zero only.
+        /// The Range limits Inspector input; the Time setter clamps to the same minimum.
         /// </summary>
         [Range(0.000390625f, float.MaxValue)]
         [SerializeField]
@@ -38,7 +38,7 @@ namespace Utils.Controllers
             }
             set
             {
-                time = Mathf.Max(value, 0.0f);
+                time = Mathf.Max(value, 0.000390625f);
             }
         }
 

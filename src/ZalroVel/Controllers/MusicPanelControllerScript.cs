@@ -364,7 +364,7 @@ namespace ZalroVel.Controllers
                         this.playStopButtonImage.sprite = AudioManager.IsPlayingMusic ? this.stopSprite : this.playSprite;
                     
                     if (this.musicTimeSlider != null)
-                        this.musicTimeSlider.value = ((float)AudioManager.MusicTimeSamples / (float)AudioManager.MusicAudioClipSamples) * (this.musicTimeSlider.maxValue - this.musicTimeSlider.minValue);
+                        this.musicTimeSlider.value = ((float)AudioManager.MusicTimeSamples / (float)AudioManager.MusicAudioClipSamples) * (this.musicTimeSlider.maxValue - this.musicTimeSlider.minValue) + this.musicTimeSlider.minValue;
 
                     if (this.titleAuthorText != null)
                         this.titleAuthorText.text = this.lastRenderedTitleAuthorDescription;

@@ -46,7 +46,10 @@ namespace ZalroVel.Data
         public HighscoresData (HighscoresData highscores)
         {
             if (highscores != null)
+            {
+                this.baseRank = highscores.baseRank;
                 this.Highscores = highscores.Highscores;
+            }
         }
 
         #endregion

@@ -77,7 +77,7 @@ namespace ZalroVel.Managers
 					// Built once, so later edits to creditsTimes are ignored.
 					updateTimes = new float[Enum.GetValues( typeof( ECreditsState ) ).Length];
 
-					foreach( var setting in creditsTimes )
+					foreach( var setting in CreditsTimes )
 					{
 						updateTimes[(int)setting.CreditsState] = setting.Time;
 					}
@@ -139,6 +139,10 @@ namespace ZalroVel.Managers
 					creditsState = ECreditsState.ClearArea;
 				}
 			}
+			else
+			{
+				creditsState = ECreditsState.ClearArea;
+			}
 		}
 
 		private void Start()
@@ -181,7 +185,7 @@ namespace ZalroVel.Managers
 
 									SpawnAnimatedTextObject(
 										creditsTitleTextAsset,
-										Credits[currentCreditsIndex].Title,
+										Credits[currentCreditsIndex]?.Title,
 										"FadeInTop" );
 								}
 								else
