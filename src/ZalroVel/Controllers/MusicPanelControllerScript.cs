@@ -127,7 +127,7 @@ namespace ZalroVel.Controllers
         {
             get
             {
-                var output = (string)null;
+                string output = null;
 
                 if (this.musicTitle != null)
                     switch (this.titleAuthorDescriptionMode)
@@ -171,7 +171,7 @@ namespace ZalroVel.Controllers
         {
             get 
             {
-                var output = (string)null;
+                string output = null;
                 
                 var titleAuthorDescription = this.TitleAuthorDescription;
                 var startIndex = (this.titleAuthorDescriptionScrollOffset < 0) ? 0 : this.titleAuthorDescriptionScrollOffset;
@@ -260,9 +260,9 @@ namespace ZalroVel.Controllers
         /// </summary>
         private static string GetMusicTime (int timeSamples, int frequency)
         {
-            var time = Mathf.RoundToInt((float)timeSamples / (float)frequency);
+            var time = Mathf.RoundToInt((float)timeSamples / frequency);
 
-            var minutes = (int)(time / 60);
+            var minutes = time / 60;
 
             return minutes + ":" + (time % 60).ToString("D2");
         }
@@ -364,7 +364,7 @@ namespace ZalroVel.Controllers
                         this.playStopButtonImage.sprite = AudioManager.IsPlayingMusic ? this.stopSprite : this.playSprite;
                     
                     if (this.musicTimeSlider != null)
-                        this.musicTimeSlider.value = ((float)AudioManager.MusicTimeSamples / (float)AudioManager.MusicAudioClipSamples) * (this.musicTimeSlider.maxValue - this.musicTimeSlider.minValue) + this.musicTimeSlider.minValue;
+                        this.musicTimeSlider.value = ((float)AudioManager.MusicTimeSamples / AudioManager.MusicAudioClipSamples) * (this.musicTimeSlider.maxValue - this.musicTimeSlider.minValue) + this.musicTimeSlider.minValue;
 
                     if (this.titleAuthorText != null)
                         this.titleAuthorText.text = this.lastRenderedTitleAuthorDescription;
