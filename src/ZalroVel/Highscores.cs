@@ -97,7 +97,7 @@ namespace ZalroVel
         {
             DateTime dateTime = DateTime.Now;
 
-            if (!(null == highscoreWebRequest))
+            if (null != highscoreWebRequest)
             {
                 if ((dateTime - highscoreFetchDateTime).TotalMinutes >= Options.APIOptions.RequestTimeMinutes)
                 {
@@ -123,7 +123,7 @@ namespace ZalroVel
         /// </summary>
         private static void RetrieveHighscore(ref HighscoresData highscore, ref bool serializeHighscore, UnityWebRequest highscoreWebRequest)
         {
-            if (!(null == highscoreWebRequest))
+            if (null != highscoreWebRequest)
             {
                 if (serializeHighscore)
                 {
