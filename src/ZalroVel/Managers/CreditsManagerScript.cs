@@ -117,19 +117,19 @@ namespace ZalroVel.Managers
 
 			if( credit != null && currentCreditsTextIndex < credit.Texts.Length )
 			{
-				var lineType = new StringBuilder();
+				var lineText = new StringBuilder();
 
 				// Each line is its own object in the same panel, so one newline per earlier line
 				// pushes it below them, e.g. the third line gets two.
 				for( var i = 0u; i != currentCreditsTextIndex; ++i )
 				{
-					lineType.Append( Environment.NewLine );
+					lineText.Append( Environment.NewLine );
 				}
 
-				lineType.Append( Credits[currentCreditsIndex].Texts[currentCreditsTextIndex] );
+				lineText.Append( Credits[currentCreditsIndex].Texts[currentCreditsTextIndex] );
 
 				// Even indices slide in from the left, odd ones from the right.
-				SpawnAnimatedTextObject( creditsTextAsset, lineType.ToString(), currentCreditsTextIndex % 2 == 0 ? "FadeInLeft" : "FadeInRight" );
+				SpawnAnimatedTextObject( creditsTextAsset, lineText.ToString(), currentCreditsTextIndex % 2 == 0 ? "FadeInLeft" : "FadeInRight" );
 
 
 				++currentCreditsTextIndex;
